@@ -10,6 +10,7 @@ using Common.Controls;
 using System.Configuration;
 using ControllerLib;
 using System.Timers;
+using Singleton;
 namespace ControllerParamOperate
 {
     public class MXControllerOperate : AbstractService<MXControllerOperate>, IControllerParamCommand

@@ -1,0 +1,9 @@
+namespace SI.ControllerMode.Equipment
+{
+    /// <summary>
+    /// 设备基类
+    /// </summary>
+    public abstract class AbstractEquipment
+    {
+    }
+}
