@@ -137,6 +137,7 @@ namespace ControllerParamOperate.Tests
             // the kept connection is broken, then nothing listens
             Assert.Equal(PackageResult.Failed, oper.SetControlSmartMode(ControlWorkMode.Normal));
             Assert.Equal(PackageResult.Failed, oper.SetControlSmartMode(ControlWorkMode.Normal));
+            Assert.Equal(PackageResult.Failed, oper.EnterSmartMode());
         }
 
         private static string FirstRow(Form form)

@@ -23,10 +23,10 @@ namespace ControllerParamOperate
 
         public PackageResult EnterSmartMode(List<AbstractEquipment> listEquip = null)
         {
-            SendPackage(GetPackage(new byte[] { 0x01 }, 0x2000040, 0, 3000), null, false, 3000, 0);
+            bool allWritten = SendPackage(GetPackage(new byte[] { 0x01 }, 0x2000040, 0, 3000), null, false, 3000, 0) == PackageResult.Success;
 
-            SendPackage(GetPackage(new byte[] { 0x00, 0x00, 0x00, 0x00 }, 0x2000028, 0, 3000), null, false, 3000);
-            SendPackage(GetPackage(new byte[] { 0x00, 0x02, 0x00, 0x02 }, 0x2000024, 0, 3000), null, false, 3000);
+            allWritten &= SendPackage(GetPackage(new byte[] { 0x00, 0x00, 0x00, 0x00 }, 0x2000028, 0, 3000), null, false, 3000) == PackageResult.Success;
+            allWritten &= SendPackage(GetPackage(new byte[] { 0x00, 0x02, 0x00, 0x02 }, 0x2000024, 0, 3000), null, false, 3000) == PackageResult.Success;
             for (int i = 0; i < 16; i++)
             {
                 uint scanboardIndex;
@@ -39,9 +39,9 @@ namespace ControllerParamOperate
                     scanboardIndex = (uint)(0x31000200 + (i - 8) * 32);
                 }
 
-                SendPackage(GetPackage(new byte[] { 0xE8, 0x03 }, scanboardIndex, 0, 3000), null, false, 3000);
+                allWritten &= SendPackage(GetPackage(new byte[] { 0xE8, 0x03 }, scanboardIndex, 0, 3000), null, false, 3000) == PackageResult.Success;
 
-                SendPackage(GetPackage(new byte[2000], (uint)(0x4000000 + i * 4096), 0, 3000), null, false, 3000);
+                allWritten &= SendPackage(GetPackage(new byte[2000], (uint)(0x4000000 + i * 4096), 0, 3000), null, false, 3000) == PackageResult.Success;
                 uint regIndex = 0x2000051;
                 if (i >= 16)
                     regIndex = (uint)(0x2010241 + (i - 16) * 9);
@@ -52,10 +52,10 @@ namespace ControllerParamOperate
                 else
                     regIndex = (uint)(0x2000051 + i * 9);
 
-                SendPackage(GetPackage(new byte[] { 0x00, 0x02, 0x00, 0x02, 0x00, 0x00 }, (uint)regIndex, 0, 3000), null, false, 3000);
+                allWritten &= SendPackage(GetPackage(new byte[] { 0x00, 0x02, 0x00, 0x02, 0x00, 0x00 }, (uint)regIndex, 0, 3000), null, false, 3000) == PackageResult.Success;
             }
-            SendPackage(GetPackage(new byte[] { 0x00 }, 0x3100100, 0, 3000), null, false, 3000);
-            return PackageResult.Success;
+            allWritten &= SendPackage(GetPackage(new byte[] { 0x00 }, 0x3100100, 0, 3000), null, false, 3000) == PackageResult.Success;
+            return allWritten ? PackageResult.Success : PackageResult.Failed;
         }
 
         public PackageResult ExitSmartMode(List<AbstractEquipment> listEquip = null)
