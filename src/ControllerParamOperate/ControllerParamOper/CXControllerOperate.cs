@@ -52,7 +52,7 @@ namespace ControllerParamOperate
                     _hitScreenForm.Top = 0;
                     _hitScreenForm.Topmost = true;
                     _hitScreenForm.SetDVIZoneInfo(hitScreenParam.BackWidth, hitScreenParam.BackHeight, hitScreenParam.MidWidth, hitScreenParam.MidHeight, hitScreenParam.BackColor, hitScreenParam.MidColor);
-                    _hitScreenForm.GridSegmentation((int)hitScreenParam.MidHeight, (int)hitScreenParam.MidWidth);
+                    _hitScreenForm.GridSegmentation(hitScreenParam.MidHeight, hitScreenParam.MidWidth);
                     _hitScreenForm.AddLightPoint();
                     _hitScreenForm.Show();
                     break;

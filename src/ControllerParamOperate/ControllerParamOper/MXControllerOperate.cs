@@ -109,7 +109,7 @@ namespace ControllerParamOperate
                         _hitScreenForm.Top = 0;
                         _hitScreenForm.Topmost = true;
                         _hitScreenForm.SetDVIZoneInfo(hitScreenParam.BackWidth, hitScreenParam.BackHeight, hitScreenParam.MidWidth, hitScreenParam.MidHeight, hitScreenParam.BackColor, hitScreenParam.MidColor);
-                        _hitScreenForm.GridSegmentation((int)hitScreenParam.MidHeight, (int)hitScreenParam.MidWidth);
+                        _hitScreenForm.GridSegmentation(hitScreenParam.MidHeight, hitScreenParam.MidWidth);
                         _hitScreenForm.AddLightPoint();
                         _hitScreenForm.Show();
                     }
@@ -220,7 +220,7 @@ namespace ControllerParamOperate
         {
             //硬件智能模式处理
             NormalSingleton<ControlBase>.Instance.SendURLData(NormalSingleton<ControlBase>.Instance.GetControlHitScreenBackGroundJsonStr(System.Drawing.Color.FromArgb(0, 0, 0)), "/api/v1/device/hwscreen/backgroundchanged");//设置背景
-            System.Drawing.Color color = System.Drawing.Color.FromArgb((int)hitScreenParam.MidColor.R, (int)hitScreenParam.MidColor.G, (int)hitScreenParam.MidColor.B);//获取打点区域的颜色
+            System.Drawing.Color color = System.Drawing.Color.FromArgb(hitScreenParam.MidColor.R, hitScreenParam.MidColor.G, hitScreenParam.MidColor.B);//获取打点区域的颜色
             var jsonData = NormalSingleton<ControlBase>.Instance.GetControlHitScreenDrawregionJsonStr(color, 0, 0, hitScreenParam.MidWidth, hitScreenParam.MidHeight);//给定打点位置以及尺寸
             return NormalSingleton<ControlBase>.Instance.SendURLData(jsonData, "/api/v1/device/hwscreen/correction/drawregion");
         }
@@ -240,7 +240,7 @@ namespace ControllerParamOperate
 
         private void SetDistributeHitScreenBackGround(HitScreenParam hitScreenParam)
         {
-            var color = System.Drawing.Color.FromArgb((int)hitScreenParam.MidColor.R, (int)hitScreenParam.MidColor.G, (int)hitScreenParam.MidColor.B);
+            var color = System.Drawing.Color.FromArgb(hitScreenParam.MidColor.R, hitScreenParam.MidColor.G, hitScreenParam.MidColor.B);
             NormalSingleton<ControlBase>.Instance.SendURLData(NormalSingleton<ControlBase>.Instance.GetControlHitScreenBackGroundJsonStr(color), "/api/v1/device/hwscreen/backgroundchanged");
         }
 

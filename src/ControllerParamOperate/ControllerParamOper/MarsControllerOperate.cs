@@ -52,7 +52,7 @@ namespace ControllerParamOperate
                 else
                     regIndex = (uint)(0x2000051 + i * 9);
 
-                allWritten &= SendPackage(GetPackage(new byte[] { 0x00, 0x02, 0x00, 0x02, 0x00, 0x00 }, (uint)regIndex, 0, 3000), null, false, 3000) == PackageResult.Success;
+                allWritten &= SendPackage(GetPackage(new byte[] { 0x00, 0x02, 0x00, 0x02, 0x00, 0x00 }, regIndex, 0, 3000), null, false, 3000) == PackageResult.Success;
             }
             allWritten &= SendPackage(GetPackage(new byte[] { 0x00 }, 0x3100100, 0, 3000), null, false, 3000) == PackageResult.Success;
             return allWritten ? PackageResult.Success : PackageResult.Failed;
@@ -91,7 +91,7 @@ namespace ControllerParamOperate
                     _hitScreenForm.Top = 0;
                     _hitScreenForm.Topmost = true;
                     _hitScreenForm.SetDVIZoneInfo(hitScreenParam.BackWidth, hitScreenParam.BackHeight, hitScreenParam.MidWidth, hitScreenParam.MidHeight, hitScreenParam.BackColor, hitScreenParam.MidColor);
-                    _hitScreenForm.GridSegmentation((int)hitScreenParam.MidHeight, (int)hitScreenParam.MidWidth);
+                    _hitScreenForm.GridSegmentation(hitScreenParam.MidHeight, hitScreenParam.MidWidth);
                     _hitScreenForm.AddLightPoint();
                     _hitScreenForm.Show();
                     break;
