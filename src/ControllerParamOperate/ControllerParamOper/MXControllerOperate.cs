@@ -21,7 +21,7 @@ namespace ControllerParamOperate
         System.Timers.Timer timer = new System.Timers.Timer();
         private HitScreenParam _hitScreenParam;
 
-        #region IControllerSmartSettingParamOperate 成员
+        #region IControllerParamCommand 成员
 
         public PackageResult EnterSmartMode(List<AbstractEquipment> listEquip = null)
         {

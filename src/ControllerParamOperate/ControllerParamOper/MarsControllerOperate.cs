@@ -19,7 +19,7 @@ namespace ControllerParamOperate
         private bool _HwHitScreen = false;//hw_hit_screen
 
 
-        #region IControllerSmartSettingParamOperate 成员
+        #region IControllerParamCommand 成员
 
         public PackageResult EnterSmartMode(List<AbstractEquipment> listEquip = null)
         {
