@@ -29,17 +29,17 @@ namespace ControllerParamOperate
             allWritten &= SendPackage(GetPackage(new byte[] { 0x00, 0x02, 0x00, 0x02 }, 0x2000024, 0, 3000), null, false, 3000) == PackageResult.Success;
             for (int i = 0; i < 16; i++)
             {
-                uint scanboardIndex;
+                uint scanboardAddr;
                 if (i < 8)
                 {
-                    scanboardIndex = (uint)(0x31000000 + i * 32);
+                    scanboardAddr = (uint)(0x31000000 + i * 32);
                 }
                 else
                 {
-                    scanboardIndex = (uint)(0x31000200 + (i - 8) * 32);
+                    scanboardAddr = (uint)(0x31000200 + (i - 8) * 32);
                 }
 
-                allWritten &= SendPackage(GetPackage(new byte[] { 0xE8, 0x03 }, scanboardIndex, 0, 3000), null, false, 3000) == PackageResult.Success;
+                allWritten &= SendPackage(GetPackage(new byte[] { 0xE8, 0x03 }, scanboardAddr, 0, 3000), null, false, 3000) == PackageResult.Success;
 
                 allWritten &= SendPackage(GetPackage(new byte[2000], (uint)(0x4000000 + i * 4096), 0, 3000), null, false, 3000) == PackageResult.Success;
                 uint regIndex = 0x2000051;
@@ -153,12 +153,12 @@ namespace ControllerParamOperate
         }
 
 
-        private ThirdGenProtocolLib.PackageRequestV3 GetPackage(byte[] data, uint tag, int sleepTime = 0, int timeout = 0, int afterTimeOut = 0, int scanboardindex = 0)
+        private ThirdGenProtocolLib.PackageRequestV3 GetPackage(byte[] data, uint scanboardAddr, int sleepTime = 0, int timeout = 0, int afterTimeOut = 0, int scanboardindex = 0)
         {
             return new PackageRequestV3
             {
                 DataThree = data,
-                ScanboardAddr = tag,
+                ScanboardAddr = scanboardAddr,
                 Timeout = timeout,
                 SleepTime = sleepTime,
                 ScanBoardIndex = scanboardindex,
